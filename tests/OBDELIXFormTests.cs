@@ -222,6 +222,11 @@ public class OBDELIXFormTests : IDisposable
         Assert.Equal(570, pane.UserWidth);
         Assert.Equal(new Rectangle(574, 0, 66, 480), host.Document.Bounds);
         Assert.Equal(0, pane.Splitter.DeltaX);
+
+        // Dragged past the host's left edge, form and splitter keep 10 pixels.
+        pane.Splitter.Drag(-900, 0);
+        Assert.Equal(6, pane.UserWidth);
+        Assert.Equal(new Rectangle(10, 0, 630, 480), host.Document.Bounds);
     }
 
     [Fact]

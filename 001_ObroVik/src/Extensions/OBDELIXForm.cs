@@ -489,7 +489,7 @@ namespace ObroVik.Extensions
                     // Lower clamp: the form and splitter together stay at least 10 pixels wide.
                     if (ScreenPos.cx + splitterDepthValue < 10)
                     {
-                        ScreenPos.cx = 10 - splitterDepthValue + splitterDeltaX;
+                        ScreenPos.cx = 10 - splitterDepthValue;
                         if (fInjected && splitterDeltaX != 0)
                             UserWidth = ScreenPos.cx;
                     }
