@@ -24,13 +24,13 @@ case "$1" in
     exit $rc
     ;;
   obrovik)
-    gui mono 001_ObroVik/example/bin/Release/net48/ObroVik.Example.exe ${2:-Left}
+    gui mono ObroVik/example/bin/Release/net48/ObroVik.Example.exe ${2:-Left}
     ;;
   excelsms)
     mono stubs/SmsService/bin/Release/net48/SmsService.exe &
     service=$!
     sleep 2
-    gui mono 002_ExcelSMS/example/bin/Release/net48/ExcelSMS.Example.exe || true
+    gui mono ExcelSMS/example/bin/Release/net48/ExcelSMS.Example.exe || true
     kill $service
     ;;
 esac
