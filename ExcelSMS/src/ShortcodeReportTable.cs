@@ -35,19 +35,17 @@ namespace ExcelSMS
             report = report.Replace("\n", "").Trim();
 
             string[] rows = report.Split(new string[] { "<br>" }, StringSplitOptions.RemoveEmptyEntries);
-            int totalRows = 0;
 
             foreach (string row in rows)
             {
                 int commacount = 0;
-                totalRows++;
                 foreach (char c in row)
                 {
                     if (c == ',')
                         commacount++;
                 }
 
-                string[] columns = new string[7];
+                string[] columns;
                 // Only rows with exactly six commas become records; a field holding a comma, or a
                 // short row, is dropped silently. Example: "p,k,s,c,ci,o,d" gives seven columns.
                 if (commacount == 6)
