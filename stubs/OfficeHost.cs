@@ -122,7 +122,7 @@ namespace ObroVik.Stubs
                     return;
                 case SubclassMessages.msgSetLatestProc:
                 case SubclassMessages.msgSetNewProc:
-                case SubclassMessages.msgGetTypeSublass:
+                case SubclassMessages.msgGetTypeSubclass:
                     m.Result = IntPtr.Zero;
                     return;
                 case SubclassMessages.msgSetContainer:

@@ -52,10 +52,10 @@ namespace ObroVik.Extensions
 		{
 			// Declared outside the try so the finally can dispose the log indent; the null check
 			// covers a failure in the LogIndent constructor itself.
-			LogIndent Indent1 = null;
+			LogIndent indent = null;
 			try
 			{
-				Indent1 = new LogIndent(string.Format("*** Dispose({0})[{1}][{2}]", disposing, this.GetType().Name, this.Text));
+				indent = new LogIndent(string.Format("*** Dispose({0})[{1}][{2}]", disposing, this.GetType().Name, this.Text));
 				if( disposing )
 				{
 					if(components != null)
@@ -80,7 +80,7 @@ namespace ObroVik.Extensions
 			}
 			finally
 			{
-                if (Indent1 != null) Indent1.Dispose();
+                if (indent != null) indent.Dispose();
 			}
         }
 		
@@ -262,7 +262,7 @@ namespace ObroVik.Extensions
         {
             get 
             {
-                return new IntPtr(0);
+                return IntPtr.Zero;
             }
         }
 
@@ -315,12 +315,12 @@ namespace ObroVik.Extensions
         }
 
         /// <summary>
-        /// Invokes the handlers held in d; virtual so descendants can add work around the event.
+        /// Invokes the Activated handlers; virtual so descendants can add work around the event.
         /// </summary>
         internal virtual void OnActivated()
         {
-            if (d != null)
-                d(this, new EventArgs());
+            if (activatedHandlers != null)
+                activatedHandlers(this, new EventArgs());
         }
         /// <summary>
         /// Raises Activated only while fVisible is set and no activation is pending, which pairs it
@@ -349,8 +349,8 @@ namespace ObroVik.Extensions
                 if (ActivateEventFlag)
                 {
                     ActivateEventFlag = false;
-                    if (f != null)
-                        f(this, new EventArgs());
+                    if (deactivateHandlers != null)
+                        deactivateHandlers(this, new EventArgs());
                 }
             }
         }
@@ -694,10 +694,10 @@ namespace ObroVik.Extensions
         /// </summary>
         internal void ObdelixInject()
         {
-            using (LogIndent Indent1 = new LogIndent(string.Format("OBDELIXForm[{0}][{1:X}].ObdelixInject", Text, (int)Handle)))
+            using (LogIndent indent = new LogIndent(string.Format("OBDELIXForm[{0}][{1:X}].ObdelixInject", Text, (int)Handle)))
             {
                 bool matchSide;
-                int layoutHandle, realyHandle;
+                int addFormResult, setLatestProcResult;
 
                 if (!fInjected)
                 {
@@ -711,8 +711,8 @@ namespace ObroVik.Extensions
                     InitFormParamStructure();
                     try
                     {
-                        layoutHandle = (int)SendMessageToAppWindowWithFormParam((int)SubclassMessages.msgAddForm);
-                        if (layoutHandle != 77)
+                        addFormResult = (int)SendMessageToAppWindowWithFormParam((int)SubclassMessages.msgAddForm);
+                        if (addFormResult != 77)
                         {
                             SendMessageToAppWindowWithYourMainPos((int)SubclassMessages.msgGetAppWindowPos);
                             // Utils.OrderLayout decides which sides go through msgSetLatestProc:
@@ -741,8 +741,8 @@ namespace ObroVik.Extensions
                             {
                                 // The helper reads the lParam buffer back for msgSetLatestProc, so
                                 // fAppWindow.OldWindowProc may be replaced by this call.
-                                realyHandle = (int)SendMessageToAppWindowWithOldWindowProc((int)SubclassMessages.msgSetLatestProc, fAppWindow.NewWindowProcPointer);
-                                if (realyHandle != 77)
+                                setLatestProcResult = (int)SendMessageToAppWindowWithOldWindowProc((int)SubclassMessages.msgSetLatestProc, fAppWindow.NewWindowProcPointer);
+                                if (setLatestProcResult != 77)
                                 {
                                     fAppWindow.SetNewWindowProc();
                                 }
@@ -776,7 +776,7 @@ namespace ObroVik.Extensions
         /// </summary>
         internal void ObdelixReject()
         {
-            using (LogIndent Indent1 = new LogIndent(string.Format("OBDELIXForm[{0}][{1:X}].ObdelixReject", Text, (int)Handle)))
+            using (LogIndent indent = new LogIndent(string.Format("OBDELIXForm[{0}][{1:X}].ObdelixReject", Text, (int)Handle)))
             {
                 int Index, ContainerResult;
                 bool IsClientLayout;
@@ -1345,7 +1345,7 @@ namespace ObroVik.Extensions
         /// <summary>
         /// Marshals FormParam together with the container's form list, sends Msg to the host window
         /// with it as lParam, and frees both buffers before returning. For msgSetContainer it also
-        /// passes region state and size as wParam, sent after msgGetTypeSublass with no arguments.
+        /// passes region state and size as wParam, sent after msgGetTypeSubclass with no arguments.
         /// </summary>
         internal IntPtr SendMessageToAppWindowWithFormParam(int Msg)
         {
@@ -1381,7 +1381,7 @@ namespace ObroVik.Extensions
                 Marshal.StructureToPtr(ARegion, PtrARegion, false);
                 if (Msg == (int)SubclassMessages.msgSetContainer)
                 {
-                    WindowsAPI.SendMessage(fAppWindow.Handle, (int)SubclassMessages.msgGetTypeSublass, IntPtr.Zero, IntPtr.Zero);
+                    WindowsAPI.SendMessage(fAppWindow.Handle, (int)SubclassMessages.msgGetTypeSubclass, IntPtr.Zero, IntPtr.Zero);
                 }
                 Result = WindowsAPI.SendMessage(fAppWindow.Handle, Msg, PtrARegion, PtrParams);
                 if (PtrARegion != System.IntPtr.Zero)
@@ -1611,8 +1611,7 @@ namespace ObroVik.Extensions
                             if (m.WParam.ToInt32() > 0)
                             {
                                 base.WndProc(ref m);
-                                WindowsAPI.NCCalcSizePARAM ncCalcSizeParams = new WindowsAPI.NCCalcSizePARAM();
-                                ncCalcSizeParams = (WindowsAPI.NCCalcSizePARAM)Marshal.PtrToStructure(m.LParam, typeof(WindowsAPI.NCCalcSizePARAM));
+                                WindowsAPI.NCCalcSizePARAM ncCalcSizeParams = (WindowsAPI.NCCalcSizePARAM)Marshal.PtrToStructure(m.LParam, typeof(WindowsAPI.NCCalcSizePARAM));
                                 if (((int)this.BorderSides & (int)ObdelixBorderSides.bsLeft) != 0)
                                     ncCalcSizeParams.rect0.Left += BorderSize;
                                 if (((int)this.BorderSides & (int)ObdelixBorderSides.bsTop) != 0)
@@ -1644,7 +1643,7 @@ namespace ObroVik.Extensions
 					// it continues.
 					if (m.Msg == (int)SubclassMessages.msgSetOldProc)
 					{
-						this.fAppWindow.OldWindowProc = (IntPtr)Marshal.ReadIntPtr(m.LParam);
+						this.fAppWindow.OldWindowProc = Marshal.ReadIntPtr(m.LParam);
 						m.Result = (IntPtr)77;
 						return;
 					}
@@ -1653,7 +1652,7 @@ namespace ObroVik.Extensions
                     if (m.Msg == (int)SubclassMessages.msgObdelixCommand)
                     {
                         int maxLoop = 0;
-                        Control fExecuteControl = GetUpperControl(this.ActiveControl, ref maxLoop);
+                        Control executeControl = GetUpperControl(this.ActiveControl, ref maxLoop);
                         switch ((ObdelixCommand)(int)m.WParam)
                         {
 							case ObdelixCommand.obdelixPostMessageCmd:
@@ -1664,10 +1663,10 @@ namespace ObroVik.Extensions
 								// the form's active control gets focus.
 								if (m.LParam != IntPtr.Zero)
 								{
-									Control tempControl2;
-									tempControl2 = Control.FromHandle(m.LParam);
-									if (tempControl2 != null)
-										tempControl2.Focus();
+									Control focusControl;
+									focusControl = Control.FromHandle(m.LParam);
+									if (focusControl != null)
+										focusControl.Focus();
 								}
 								else
 								{
@@ -1679,13 +1678,11 @@ namespace ObroVik.Extensions
 							// consumes it in PreProcessMessage the reply is 77; otherwise the
 							// result is left unchanged.
 							case ObdelixCommand.obdelixEmulateKey:
-								Message msgEmulate;
-								msgEmulate = new Message();
-								msgEmulate = (Message)Marshal.PtrToStructure(m.LParam, typeof(Message));
+								Message msgEmulate = (Message)Marshal.PtrToStructure(m.LParam, typeof(Message));
 
-								if (fExecuteControl != null)
+								if (executeControl != null)
 								{
-									if (fExecuteControl.PreProcessMessage(ref msgEmulate))
+									if (executeControl.PreProcessMessage(ref msgEmulate))
 									{
 										m.Result = (IntPtr)77;
 									}
@@ -1703,7 +1700,7 @@ namespace ObroVik.Extensions
 						}
 						return;
 					}
-					if ((int)m.Msg == (int)SubclassMessages.msgExistServiceForm)
+					if (m.Msg == (int)SubclassMessages.msgExistServiceForm)
 					{
 						// Only a client-layout instance replies 77, and the message goes no
 						// further either way.
@@ -1782,11 +1779,11 @@ namespace ObroVik.Extensions
 		[System.ComponentModel.Description("Hides the form.")]
 		virtual public new void Hide()
 		{
-			LogIndent Indent1;
+			LogIndent indent;
 			// Undoes Show: it stores size and state while still injected and unhooks with
 			// ObdelixReject. It hides splitter and header, raises Deactivate while fVisible is still
 			// true, then hides and detaches the window. When the form is not visible it only logs.
-			Indent1 = new LogIndent(string.Format("OBDELIXForm[{0}][{1:X}].Hide", Text, (int)Handle));
+			indent = new LogIndent(string.Format("OBDELIXForm[{0}][{1:X}].Hide", Text, (int)Handle));
 			try
 			{
 				if (this.DesignMode)
@@ -1828,7 +1825,7 @@ namespace ObroVik.Extensions
 			}
 			finally
 			{
-				if (Indent1 != null) Indent1.Dispose();
+				if (indent != null) indent.Dispose();
 			}
 		}
 
@@ -1919,12 +1916,12 @@ namespace ObroVik.Extensions
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				this.d += value;
+				this.activatedHandlers += value;
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				this.d -= value;
+				this.activatedHandlers -= value;
 			}
 		}
 		
@@ -1938,12 +1935,12 @@ namespace ObroVik.Extensions
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				this.f += value;
+				this.deactivateHandlers += value;
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				this.f -= value;
+				this.deactivateHandlers -= value;
 			}
 		}
 		
@@ -2090,10 +2087,10 @@ namespace ObroVik.Extensions
 
         #region Events
         /// <summary>
-        /// Handler lists behind the Activated (d) and Deactivate (f) events.
+        /// Handler lists behind the Activated and Deactivate events.
         /// </summary>
-        private EventHandler d;
-        private EventHandler f;
+        private EventHandler activatedHandlers;
+        private EventHandler deactivateHandlers;
         #endregion
     }
 }

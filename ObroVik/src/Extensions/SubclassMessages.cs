@@ -16,7 +16,7 @@ namespace ObroVik.Extensions
     msgSetOldProc,
     msgSetNewProc,
     msgSetContainer,
-    msgGetTypeSublass,
+    msgGetTypeSubclass,
     msgGetRegionParam,
     msgSetActivate,
     msgObdelixCommand,
