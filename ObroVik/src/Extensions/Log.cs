@@ -61,24 +61,12 @@ namespace ObroVik.Extensions
   }
 
   /// <summary>
-  /// Like LogIndent, and logs on dispose how long the scope took.
+  /// The scope of one public call such as Show; logged like LogIndent.
   /// </summary>
-  internal class LogEvent : IDisposable
+  internal class LogEvent : LogIndent
   {
-    private readonly string fTitle;
-    private readonly Stopwatch fWatch = Stopwatch.StartNew();
-
-    internal LogEvent(string title)
+    internal LogEvent(string title) : base(title)
     {
-      fTitle = title;
-      Log.AddMessage(title);
-      Log.Indent();
-    }
-
-    public void Dispose()
-    {
-      Log.Unindent();
-      Log.AddMessage(fTitle + " took " + fWatch.ElapsedMilliseconds + " ms");
     }
   }
 }
